@@ -94,13 +94,14 @@ public class MiddleTree
             if (winningPlayer == "white" && AIPlayer == "white" || winningPlayer == "black" && AIPlayer == "black")
             {
                 // A wipe-out is scored 100 or -100, outside the -64 to 64 range of stable-disc
-                // scores, so it always ranks above or below any scored leaf.
-                newNode.subgameWinner = 100;
+                // scores, so it always ranks above or below any scored leaf. It is set in winner,
+                // as on a depth-limit leaf, so it is scored again after ClearSubgames.
+                newNode.winner = 100;
                 return newNode;
             }
             else if (winningPlayer == "white" && AIPlayer == "black" || winningPlayer == "black" && AIPlayer == "white")
             {
-                newNode.subgameWinner = -100;
+                newNode.winner = -100;
                 return newNode;
             }
 
@@ -173,8 +174,7 @@ public class MiddleTree
         // If the node has a win condition, set its subgame winner to its normalized score.
         if (root.winner != -99)
         {
-            // Only depth-limit leaves set winner. A wipe-out leaf has winner still at -99 and
-            // subgameWinner already at plus or minus 100, so its children loop is empty.
+            // Only leaves set winner: depth-limit leaves and wipe-outs.
             root.subgameWinner = root.winner;
 
             //debugging - used only to check the max depth reached.
@@ -197,9 +197,9 @@ public class MiddleTree
         // if the turn is the player's, choose the highest of the subgame winners.
         if (root.turn == AIPlayer)
         {
-            // The starting value -99 is below every real score except wipe-out losses. If all
-            // children are at -100, subgameWinner is never assigned and keeps -99.
-            int highest = -99;
+            // The starting value is below every score, wipe-out losses included, so the node
+            // always takes a child's value.
+            int highest = int.MinValue;
             for (int i = 0; i < root.children.Count; i++)
             {
                 if (root.children[i].subgameWinner > highest)
@@ -212,7 +212,7 @@ public class MiddleTree
         }
 
         // if the turn is the opponent's, choose the lowest of the subgame winners. (Assuming worst case scenario)
-        int lowest = 99;
+        int lowest = int.MaxValue;
         for (int i = 0; i < root.children.Count; i++)
         {
             if (root.children[i].subgameWinner < lowest)
@@ -258,8 +258,7 @@ public class MiddleTree
     }
 
     /// <summary>
-    /// Stops at depth-limit leaves, which have winner set. Wipe-out leaves have winner at -99 and
-    /// are reset too, which turns their plus or minus 100 back into -99.
+    /// Stops at leaves, which have winner set, so CheckSubgames scores them again from it.
     /// </summary>
     private void ClearSubgames(MiddleNode root)
     {

@@ -70,8 +70,9 @@ public class PlacePiece : MonoBehaviour
     {
         if (!firstFour)
         {
-            // With flip true this both checks the move and starts the flip coroutines. The board
-            // is changed over time by Flip, not before this line returns.
+            // With flip true this both checks the move and starts the flip coroutines. Each Flip
+            // writes its whole line to the board before this line returns; only the animations
+            // play over time.
             if (!CheckAllDirections(xspace, yspace, color, true))   // Check all directions, performs the flip
             {
                 return; // if no flips are performed, return (illegal move, attempting to place disc back on top of another disc.)
@@ -85,8 +86,8 @@ public class PlacePiece : MonoBehaviour
         if (!firstFour)
         {
             currentTurn += 1;
-            // The snapshot is taken while flips are still animating, so it may not yet show every
-            // flipped disc.
+            // The snapshot is taken while flips are still animating, but the board already holds
+            // every flipped disc.
             boardList.Add(ReturnBoard());
             turnList.Add(turn);
         }
@@ -169,8 +170,9 @@ public class PlacePiece : MonoBehaviour
         // until the AI moves.
         paused = true;
 
-        // Waits for the flips to finish, because legal moves depend on the finished board. inFlip
-        // is a single flag, so overlapping flips in several directions may clear it early.
+        // Waits for the flip animations to finish. The board is already finished, so the legal
+        // moves do not depend on it; inFlip is a single flag, so overlapping flips in several
+        // directions may clear it while longer lines still animate.
         while (inFlip)
         {
             yield return new WaitForSeconds(0.05f); //Checks every 0.05 seconds if the animation has finished or not.
@@ -386,8 +388,8 @@ public class PlacePiece : MonoBehaviour
             {
                 if (flip) //Called with false to check if a move is legal, and with true to perform any pieces flips.
                 {
-                    // Flipping only starts the coroutine. The discs change colour one at a time
-                    // over the frames that follow.
+                    // Flip writes the line to the board at once; the discs' animations then play
+                    // one at a time over the frames that follow.
                     StartCoroutine(Flip(new Vector2(xspace, yspace), new Vector2(xloc, yloc), color, xdir, ydir));
                 }
                 return true;
@@ -484,10 +486,14 @@ public class PlacePiece : MonoBehaviour
 
         // Vector2 holds floats, but the values stay whole numbers, so the exact comparison and the
         // int casts are reliable.
+        // The whole line is written before the first yield, so the board holds the finished move
+        // when Place returns.
+        for (Vector2 p = startP; p.x != endP.x || p.y != endP.y; p.x += incX, p.y += incY)
+        {
+            board[(int)p.x, (int)p.y] = color; //changes the color of the disc
+        }
         while (startP.x != endP.x || startP.y != endP.y) // runs until it hits the bounds on the valid disc.
         {
-            board[(int)startP.x, (int)startP.y] = color; //changes the color of the disc
-
             //triggers the flip animation.
             GameObject.Find("piece" + startP.x.ToString() + startP.y.ToString()).GetComponent<Animator>().SetTrigger(direction);
 

@@ -10,10 +10,10 @@ namespace StandIn
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        private const double FrameTime = 0.02;
 
-        public static int frame;
-        public static double time;
+        private static int frame;
+        private static double time;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static List<Routine> routines = new List<Routine>();
@@ -47,7 +47,7 @@ namespace StandIn
             // A short sleep leaves the cores to the game's worker threads.
             Thread.Sleep(1);
             frame++;
-            time = frame * (double)FrameTime;
+            time = frame * FrameTime;
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 if (!behaviour.started && Live(behaviour))

@@ -40,11 +40,14 @@ public class EarlyTree
         string winningPlayer = TreeHelper.EarlyGameOver(node.board);
         if (winningPlayer != null || node.depth >= maxDepth)
         {
-            int[] tempScore = TreeHelper.SetStableDiscScore(node.board); // [white, black]
-            node.subgameWinner = AIPlayer == "white" ? tempScore[0] - tempScore[1] : tempScore[1] - tempScore[0];
             if (winningPlayer != null)
             {
                 node.subgameWinner = winningPlayer == AIPlayer ? 100 : -100;
+            }
+            else
+            {
+                int[] tempScore = TreeHelper.SetStableDiscScore(node.board); // [white, black]
+                node.subgameWinner = AIPlayer == "white" ? tempScore[0] - tempScore[1] : tempScore[1] - tempScore[0];
             }
             node.subgameCount = LeafCount(node.board);
             return;

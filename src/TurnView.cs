@@ -56,12 +56,8 @@ public class TurnView : MonoBehaviour
         }
         GameObject.Find("Turn Box").GetComponent<TextMeshProUGUI>().SetText("Turn " + n.ToString());
 
-        shownTurn = n;
-        placePiece.paused = true;
-        if (n == placePiece.boardList.Count)
-        {
-            shownTurn = 0;
-            placePiece.paused = false;
-        }
+        bool newest = n == placePiece.boardList.Count;
+        shownTurn = newest ? 0 : n;
+        placePiece.paused = !newest;
     }
 }

@@ -141,9 +141,9 @@ public class Level5AI : MonoBehaviour
         MiddleTree tree = new MiddleTree(board, AIPlayer, 5);
         int[] move = tree.BestPath();
 
-        // Deepens one level at a time until the tree passes 75,000 nodes or depth 10; the move
-        // from the last finished level is kept.
-        while(tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10)
+        // Deepens one level at a time until the tree passes 75,000 nodes or depth 10, or no leaf
+        // lies at the depth limit; the move from the last finished level is kept.
+        while(tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10 && tree.maxDepthChecked >= tree.maxDepth)
         {
             tree.AddLevel();
             move = tree.BestPath();

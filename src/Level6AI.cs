@@ -160,7 +160,7 @@ public class Level6AI : MonoBehaviour
         EarlyTree tree = new EarlyTree(board, AIPlayer, 4);
         int[] move = tree.BestPath();
 
-        while (tree.numberNodes < 50000 && emptySpaces > 4 && tree.maxDepthChecked < 10)
+        while (tree.numberNodes < 50000 && emptySpaces > 4 && tree.maxDepthChecked < 10 && tree.maxDepthChecked >= tree.maxDepth)
         {
             tree.AddLevel();
             move = tree.BestPath();
@@ -190,7 +190,7 @@ public class Level6AI : MonoBehaviour
         MiddleTree tree = new MiddleTree(board, AIPlayer, 5);
         int[] move = tree.BestPath();
 
-        while(tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10)
+        while(tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10 && tree.maxDepthChecked >= tree.maxDepth)
         {
             tree.AddLevel();
             move = tree.BestPath();

@@ -146,7 +146,7 @@ public class Level7AI : MonoBehaviour
 
         // Unlike the other levels this requires fewer than 54 empty squares to deepen, so the
         // opening keeps the first depth.
-        while (tree.numberNodes < 50000 && emptySpaces < 54 && tree.maxDepthChecked < 10)
+        while (tree.numberNodes < 50000 && emptySpaces < 54 && tree.maxDepthChecked < 10 && tree.maxDepthChecked >= tree.maxDepth)
         {
             tree.AddLevel();
             move = tree.BestPath();
@@ -179,7 +179,7 @@ public class Level7AI : MonoBehaviour
         MiddleTree tree = new MiddleTree(board, AIPlayer, 5);
         int[] move = tree.BestPath();
 
-        while (tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10)
+        while (tree.numberNodes < 75000 && emptySpaces > 4 && tree.maxDepthChecked < 10 && tree.maxDepthChecked >= tree.maxDepth)
         {
             tree.AddLevel();
             move = tree.BestPath();

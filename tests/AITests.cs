@@ -56,6 +56,20 @@ public class AITests
         Assert.Equal('b', placePiece.boardList[0][move[0], move[1]]);
     }
 
+    [Theory]
+    [InlineData(5, new[] { "bbbbbb..", "bbbbbw..", "bbbbb...", "bbbbb...", "bbbbb...", "bbbbbw..", "bbbbb...", "bb.bb..." })]
+    [InlineData(7, new[] { "bbbbbb..", "bbbbbw..", "bbbbb...", "bbbbb...", "bbbbb...", "bbbbbw..", "bbbbb...", "bb.bb..." })]
+    [InlineData(6, new[] { "........", "........", "..bbbb..", "..bbbb..", "..bwbb..", "...bbb..", "........", "........" })]
+    public void TheSearchesMoveWhenEveryLineEndsInAWipeOut(int level, string[] rows)
+    {
+        // Every line wipes white out before the depth limit, so deepening adds no node.
+        PlacePiece placePiece = Scene.Lay("black", level, 'b', rows);
+        Host.RunUntilWaiting();
+        Assert.True(Scene.OneLegalMove(Scene.Parse(rows), placePiece.boardList[0], "black"));
+        Assert.Equal("Game Over", Host.Text("No Move Warning"));
+        Assert.StartsWith("White 0 ", Host.Text("Box2"));
+    }
+
     [Fact]
     public void TreeFindsTheOnlyWinningMove()
     {

@@ -57,8 +57,13 @@ public static class Host
             }
             else if (line.Length == 2 && line[0] >= 'a' && line[0] <= 'h' && line[1] >= '1' && line[1] <= '8')
             {
+                // A click on a paused board changes nothing, so the board is printed at once, as after back.
+                bool paused = GameObject.Find("Board").GetComponent<PlacePiece>().paused;
                 Click(line[0] - 'a', line[1] - '1');
-                RunUntilWaiting();
+                if (!paused)
+                {
+                    RunUntilWaiting();
+                }
                 Console.Write(Show());
             }
             else

@@ -6,14 +6,14 @@ public class TurnView : MonoBehaviour
 {
     private int shownTurn; // The turn shown, 1 to boardList.Count; 0 while the live game is shown.
 
-    // Called from the turn view's back button. Browsing starts at the newest turn, and only while the board waits for a person.
+    // Called from the turn view's back button. Browsing starts at the newest turn, and only while the board waits for a person or once the game is over.
     public void PreviousTurn()
     {
         PlacePiece placePiece = GameObject.Find("Board").GetComponent<PlacePiece>();
         int turn = shownTurn;
         if (turn == 0)
         {
-            if (placePiece.paused)
+            if (placePiece.paused && !GameOver())
             {
                 return;
             }
@@ -34,7 +34,7 @@ public class TurnView : MonoBehaviour
         }
     }
 
-    // Shows the board of turn n; the board stays paused until the newest turn, the live game, is shown again.
+    // Shows the board of turn n; the board stays paused until the newest turn, the live game, is shown again, and for good once the game is over.
     private void ShowTurn(PlacePiece placePiece, int n)
     {
         char[,] board = placePiece.boardList[n - 1];
@@ -58,6 +58,12 @@ public class TurnView : MonoBehaviour
 
         bool newest = n == placePiece.boardList.Count;
         shownTurn = newest ? 0 : n;
-        placePiece.paused = !newest;
+        placePiece.paused = !newest || GameOver();
+    }
+
+    // PlacePiece shows "Game Over" in the No Move Warning box once neither side can move.
+    private bool GameOver()
+    {
+        return GameObject.Find("No Move Warning").GetComponent<TextMeshProUGUI>().text == "Game Over";
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -130,5 +132,22 @@ public class GameTests
         Host.Click(next[0], next[1]);
         Host.RunUntilWaiting();
         Assert.Equal(4, placePiece.currentTurn);
+
+        // Through the example's own loop: a square typed while an earlier turn is shown, in a game
+        // going on and in the nine-move wipe-out once it is over.
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        Console.SetIn(new StringReader("e6\nf4\nback\na4\nnext\ne3\nf6\ng5\nd6\ne7\nf5\nc5\nback\na4\nnext\n"));
+        Assert.Equal(0, Host.Main(new[] { "none", "3" }));
+        string[] shown = output.ToString().Split("  a b c d e f g h\n");
+        Assert.Equal(17, shown.Length);
+        Assert.Contains("Turn Box: Turn 1\n", shown[4]);
+        Assert.Equal(shown[4], shown[5]);
+        Assert.Equal(shown[3], shown[6]);
+        Assert.Contains("No Move Warning: Game Over\nBox2: White 0 Black 13\n", shown[13]);
+        Assert.Contains("Turn Box: Turn 8\n", shown[14]);
+        Assert.Equal(shown[14], shown[15]);
+        Assert.Equal(shown[13], shown[16]);
+        Assert.True(Scene.Board().paused);
     }
 }

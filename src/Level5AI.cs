@@ -178,12 +178,12 @@ public class Level5AI : MonoBehaviour
         activeFinalTree = tree;
         nextMove = move;
 
-        threadFinished = true;
+        threadFinished = tree.root.subgameWinner == AIPlayer;
         threadRunning = false;
 
         // When the end search does not give an AI win, the middle search is run and its move
-        // replaces this one. threadFinished is cleared so the second search's result is the one
-        // that gets played.
+        // replaces this one. threadFinished is raised above only for an AI win, so the second
+        // search's result is the only one that gets played.
         if (tree.root.subgameWinner != AIPlayer)
         {
             threadFinished = false;

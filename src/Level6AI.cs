@@ -222,7 +222,7 @@ public class Level6AI : MonoBehaviour
         activeFinalTree = tree;
         nextMove = move;
 
-        threadFinished = true;
+        threadFinished = tree.root.subgameWinner == AIPlayer;
         threadRunning = false;
 
         // The Tree result is compared with the AI's colour name, so any other value, including a

@@ -211,7 +211,7 @@ public class Level7AI : MonoBehaviour
         activeFinalTree = tree;
         nextMove = move;
 
-        threadFinished = true;
+        threadFinished = tree.root.subgameWinner == AIPlayer;
         threadRunning = false;
 
         // activeFinalTree is already set, so the display can show both results once the middle

@@ -22,7 +22,8 @@ public class PlacePiece : MonoBehaviour
     public bool firstFour = true;
     public bool paused;
 
-    public bool inFlip = false;
+    // The number of lines whose flip animations are still playing.
+    public int inFlip = 0;
 
     /// <summary>
     /// A snapshot of the board is added after each real move. boardList and turnList stay in step
@@ -170,10 +171,9 @@ public class PlacePiece : MonoBehaviour
         // until the AI moves.
         paused = true;
 
-        // Waits for the flip animations to finish. The board is already finished, so the legal
-        // moves do not depend on it; inFlip is a single flag, so overlapping flips in several
-        // directions may clear it while longer lines still animate.
-        while (inFlip)
+        // Waits for the flip animations of every line to finish. The board is already finished,
+        // so the legal moves do not depend on it.
+        while (inFlip > 0)
         {
             yield return new WaitForSeconds(0.05f); //Checks every 0.05 seconds if the animation has finished or not.
         }
@@ -406,7 +406,7 @@ public class PlacePiece : MonoBehaviour
     {
         // Animation trigger names are set up in the flip controller. The "White - …" triggers are
         // used when black flips white discs, and the reverse for black.
-        inFlip = true;
+        inFlip++;
 
         startP.x += incX; //start the animation with the disc adjacent to the one placed by the player.
         startP.y += incY;
@@ -501,7 +501,7 @@ public class PlacePiece : MonoBehaviour
             startP.x += incX;
             startP.y += incY;
         }
-        inFlip = false; //animation is complete, set for coroutine to end.
+        inFlip--; //animation is complete, set for coroutine to end.
     }
 
     //Returns the board, called to add to the boardList object.

@@ -85,6 +85,14 @@ public class GameTests
         Assert.Equal(moved, placePiece.ReturnBoard());
         Assert.Equal(moved, placePiece.boardList[placePiece.boardList.Count - 1]);
 
+        // The computer moves once every line has played its flips, the longest taking 0.3 s (15 frames).
+        int frames = 0;
+        while (placePiece.currentTurn < 2)
+        {
+            Engine.Frame();
+            frames++;
+        }
+        Assert.True(frames >= 15, frames + " frames");
         Host.RunUntilWaiting();
         Assert.Equal(2, placePiece.currentTurn);
         Assert.True(Scene.OneLegalMove(moved, placePiece.ReturnBoard(), "white"));

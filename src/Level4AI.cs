@@ -51,8 +51,8 @@ public class Level4AI : MonoBehaviour
         GameObject.Find("Board").GetComponent<PlacePiece>().paused = true;
         GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("Calculating...");
 
-        // Seconds within the hour; a search that crosses the hour gives a negative elapsed time.
-        timeT = System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second + System.DateTime.Now.Millisecond / 1000.0f;
+        // Seconds since the start, so a search that crosses the hour still gives its elapsed time.
+        timeT = Time.realtimeSinceStartup;
 
         //Create tree to find a move in a subthread
         myThread = new Thread(RunTree);
@@ -72,7 +72,7 @@ public class Level4AI : MonoBehaviour
         {
             // Shows an estimate of 250,000 nodes per second of elapsed time, not a real count, and
             // refreshes only when it has grown by over 100,000 since the last display.
-            float nodesChecked = (System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second + System.DateTime.Now.Millisecond / 1000.0f - timeT) * 250000;
+            float nodesChecked = (Time.realtimeSinceStartup - timeT) * 250000;
             if (nodesChecked - 100000 > printedNodes)
             {
                 printedNodes = nodesChecked;
@@ -85,7 +85,7 @@ public class Level4AI : MonoBehaviour
 
     IEnumerator PauseAndPrint()
     {
-        float tnow = System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second + System.DateTime.Now.Millisecond / 1000.0f;
+        float tnow = Time.realtimeSinceStartup;
         print("time for new tree to run " + (tnow - timeT).ToString());
 
         // Cleared before the wait so Update does not start a second coroutine on the next frame.

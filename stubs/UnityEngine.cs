@@ -188,6 +188,17 @@ namespace UnityEngine
         public static Vector3 mousePosition;
     }
 
+    public static class Time
+    {
+        private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+
+        // Real seconds, counted from the first read, as the searches on worker threads run in real time.
+        public static float realtimeSinceStartup
+        {
+            get { return (float)clock.Elapsed.TotalSeconds; }
+        }
+    }
+
     public static class Mathf
     {
         public static int CeilToInt(float f)

@@ -47,12 +47,12 @@ public class Tree
 		}
 		for (int i = 0; i < moves.Count; i++){
 			// Stores its own copy of the move, so each child keeps its own previousMove.
-			int[] move2 = new int[2];
-			move2[0] = moves[i][0];
-			move2[1] = moves[i][1];
+			int[] childMove = new int[2];
+			childMove[0] = moves[i][0];
+			childMove[1] = moves[i][1];
 			// ReturnBoardAfterMove gives back a new array. The shared board is never changed, so
 			// every sibling starts from the same position.
-			newNode.children.Add(CreateNewNode(ReturnBoardAfterMove(board, moves[i][0], moves[i][1], turn), oppTurn, move2));
+			newNode.children.Add(CreateNewNode(ReturnBoardAfterMove(board, moves[i][0], moves[i][1], turn), oppTurn, childMove));
 		}
 		return newNode;
 	}
@@ -66,32 +66,32 @@ public class Tree
 		return newBoard;
 	}
 	private int[] SetScore(char[,] board){
-		int scoroW = 0;
-		int scoroB = 0;
+		int scoreW = 0;
+		int scoreB = 0;
 		for (int i = 0; i <= 7; i++) {
 			for (int j = 0; j <= 7; j++){
 				if (board[i, j] == 'b') {
-					scoroB += 1;
+					scoreB += 1;
 				}else if (board[i, j] == 'w') {
-					scoroW += 1;
+					scoreW += 1;
 				}
 			}
 		}
 		// Order is white then black. Empty cells count for neither side, so 30 white, 20 black and
 		// 14 empty gives {30, 20}.
-		int[] score = new int[2] { scoroW, scoroB };
+		int[] score = new int[2] { scoreW, scoreB };
 		return score;
 	}
 	public int[] BestPath(){
 		//call methods to determine winner
 		
-		bool all_good = false;
+		bool unfinished = false;
 		for (int i=0; i < root.children.Count; i++){
 			if (root.children[i].subgameWinner == null) {
-				all_good = true;
+				unfinished = true;
 			}
 		}
-		if (all_good) {
+		if (unfinished) {
 			// Runs only when some child has no result yet. Solved branches are skipped, so a
 			// second call reuses earlier results.
 			CheckSubgames( root);

@@ -12,19 +12,19 @@ public class Level4AI : MonoBehaviour
 {
     char[,] board;
     string AIPlayer;
-    Tree tree2;
-    int[] move2;
+    Tree activeFinalTree;
+    int[] nextMove;
     bool threadDone;
     public bool threadRunning;
-    float timeT;
+    float startTime;
     public float printedNodes;
     public Thread myThread;
 
 
-    public void Level4AIMove(char[,] board2, string AIPlayer2)
+    public void Level4AIMove(char[,] inputBoard, string inputAIPlayer)
     {
-        board = board2;
-        AIPlayer = AIPlayer2;
+        board = inputBoard;
+        AIPlayer = inputAIPlayer;
 
         //Level3 if numSpaces > 12
         int numSpaces = 0;
@@ -52,7 +52,7 @@ public class Level4AI : MonoBehaviour
         GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("Calculating...");
 
         // Seconds since the start, so a search that crosses the hour still gives its elapsed time.
-        timeT = Time.realtimeSinceStartup;
+        startTime = Time.realtimeSinceStartup;
 
         //Create tree to find a move in a subthread
         myThread = new Thread(RunTree);
@@ -72,7 +72,7 @@ public class Level4AI : MonoBehaviour
         {
             // Shows an estimate of 250,000 nodes per second of elapsed time, not a real count, and
             // refreshes only when it has grown by over 100,000 since the last display.
-            float nodesChecked = (Time.realtimeSinceStartup - timeT) * 250000;
+            float nodesChecked = (Time.realtimeSinceStartup - startTime) * 250000;
             if (nodesChecked - 100000 > printedNodes)
             {
                 printedNodes = nodesChecked;
@@ -86,7 +86,7 @@ public class Level4AI : MonoBehaviour
     IEnumerator PauseAndPrint()
     {
         float tnow = Time.realtimeSinceStartup;
-        print("time for new tree to run " + (tnow - timeT).ToString());
+        print("time for new tree to run " + (tnow - startTime).ToString());
 
         // Cleared before the wait so Update does not start a second coroutine on the next frame.
         threadDone = false;
@@ -103,14 +103,14 @@ public class Level4AI : MonoBehaviour
         }
 
         // A null move from the search falls back to the rule-based picker.
-        if (move2 == null)
+        if (nextMove == null)
         {
             GameObject.Find("ScriptHolder").GetComponent<Level3AI>().Level3AIMove(board, AIPlayer);
         }
         else
         {
-            GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("Winner is " + tree2.root.subgameWinner + " Nodes = " + tree2.numberNodes.ToString("n0"));
-            GameObject.Find("Board").GetComponent<PlacePiece>().Place(move2[0], move2[1], playerPiece);
+            GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("Winner is " + activeFinalTree.root.subgameWinner + " Nodes = " + activeFinalTree.numberNodes.ToString("n0"));
+            GameObject.Find("Board").GetComponent<PlacePiece>().Place(nextMove[0], nextMove[1], playerPiece);
         }
         System.GC.Collect();
         GameObject.Find("Board").GetComponent<PlacePiece>().paused = false;
@@ -128,8 +128,8 @@ public class Level4AI : MonoBehaviour
 
         // Results are stored before threadDone is set so the main thread sees them when it acts on
         // the flag.
-        tree2 = tree;
-        move2 = move;
+        activeFinalTree = tree;
+        nextMove = move;
 
         threadDone = true;
         threadRunning = false;

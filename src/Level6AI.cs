@@ -15,7 +15,7 @@ public class Level6AI : MonoBehaviour
     char[,] board;
     string AIPlayer;
     MiddleTree activeTree;
-    EarlyTree activeTree2;
+    EarlyTree activeEarlyTree;
     Tree activeFinalTree;
     int[] nextMove;
     bool threadFinished;
@@ -125,7 +125,7 @@ public class Level6AI : MonoBehaviour
             // the move.
             if (emptySpaces > 30)
             {
-                GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("AI Predicted Score = " + activeTree2.root.subgameWinner.ToString() + " AI frontiers prediction = " + activeTree2.root.subgameFrontiers.ToString());
+                GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("AI Predicted Score = " + activeEarlyTree.root.subgameWinner.ToString() + " AI frontiers prediction = " + activeEarlyTree.root.subgameFrontiers.ToString());
             }
             else
             {
@@ -176,7 +176,7 @@ public class Level6AI : MonoBehaviour
 
         lastMoveScore = tree.root.subgameWinner;
 
-        activeTree2 = tree;
+        activeEarlyTree = tree;
         nextMove = move;
 
         threadFinished = true;

@@ -15,7 +15,7 @@ public class Level7AI : MonoBehaviour
     char[,] board;
     string AIPlayer;
     MiddleTree activeTree;
-    EarlyTree2 activeTree2;
+    EarlyTree2 activeEarlyTree;
     Tree activeFinalTree;
     int[] nextMove;
     bool threadFinished;
@@ -107,9 +107,9 @@ public class Level7AI : MonoBehaviour
         {
             // Besides the score, shows the predicted opponent move count and the depth the tree
             // reached.
-            GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("AI Predicted Score = " + activeTree2.root.subgameWinner.ToString() 
-                + " Other player moves = " + activeTree2.root.subgameEnemyMoves.ToString() 
-                + " Max depth = " + activeTree2.maxDepth.ToString());
+            GameObject.Find("Winner Box").GetComponent<TextMeshProUGUI>().SetText("AI Predicted Score = " + activeEarlyTree.root.subgameWinner.ToString() 
+                + " Other player moves = " + activeEarlyTree.root.subgameEnemyMoves.ToString() 
+                + " Max depth = " + activeEarlyTree.maxDepth.ToString());
         }
 
 
@@ -162,7 +162,7 @@ public class Level7AI : MonoBehaviour
 
         lastMoveScore = tree.root.subgameWinner;
 
-        activeTree2 = tree;
+        activeEarlyTree = tree;
         nextMove = move;
 
         threadFinished = true;

@@ -70,48 +70,48 @@ public class Level3AI : MonoBehaviour
 
         if (edgeLegalMoves.Count != 0)
         {
-            List<int[]> tempMoves2 = new List<int[]>();
+            List<int[]> safeEdgeMoves = new List<int[]>();
             for (int i = 0; i < edgeLegalMoves.Count; i++)
             {
-                tempMoves2.Add(edgeLegalMoves[i]);
+                safeEdgeMoves.Add(edgeLegalMoves[i]);
             }
             for (int i = 0; i < edgeLegalMoves.Count; i++)
             {
                 if (CanTakeBack(edgeLegalMoves[i], board, AIPlayer))
                 {
-                    tempMoves2.Remove(edgeLegalMoves[i]);
+                    safeEdgeMoves.Remove(edgeLegalMoves[i]);
                 }
             }
 
             // Spacing is only checked when some edge move survives the take-back test; the result
             // can still be empty, which falls through to the frontier scoring.
-            if (tempMoves2.Count != 0)
+            if (safeEdgeMoves.Count != 0)
             {
                 for (int i = 0; i < edgeLegalMoves.Count; i++)
                 {
                     if (BadSpacing(edgeLegalMoves[i], board, AIPlayer))
                     {
-                        tempMoves2.Remove(edgeLegalMoves[i]);
+                        safeEdgeMoves.Remove(edgeLegalMoves[i]);
                     }
                 }
             }
 
-            if (tempMoves2.Count != 0)
+            if (safeEdgeMoves.Count != 0)
             {
-                for (int i = 0; i < tempMoves2.Count; i++)
+                for (int i = 0; i < safeEdgeMoves.Count; i++)
                 {
                     // Each entry is replaced by a new three-element array whose third slot holds
                     // the score, so the original move arrays are left untouched.
-                    tempMoves2[i] = new int[] { tempMoves2[i][0], tempMoves2[i][1], SideMoveScore(board, tempMoves2[i][0], tempMoves2[i][1], AIPlayer) };
+                    safeEdgeMoves[i] = new int[] { safeEdgeMoves[i][0], safeEdgeMoves[i][1], SideMoveScore(board, safeEdgeMoves[i][0], safeEdgeMoves[i][1], AIPlayer) };
                 }
 
-                int[] bestChoice = tempMoves2[0];
-                for (int i = 1; i < tempMoves2.Count; i++)
+                int[] bestChoice = safeEdgeMoves[0];
+                for (int i = 1; i < safeEdgeMoves.Count; i++)
                 {
                     // Strict greater-than keeps the earliest move on ties.
-                    if (tempMoves2[i][2] > bestChoice[2])
+                    if (safeEdgeMoves[i][2] > bestChoice[2])
                     {
-                        bestChoice = tempMoves2[i];
+                        bestChoice = safeEdgeMoves[i];
                     }
                 }
 

@@ -427,36 +427,35 @@ public class Level3AI : MonoBehaviour
         {
             return false;
         }
-        // Comparing with 0 matches the '\0' used for empty squares.
-        if (temp_board[xloc + 1, yloc] == 0)
+        if (temp_board[xloc + 1, yloc] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc - 1, yloc] == 0)
+        if (temp_board[xloc - 1, yloc] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc, yloc + 1] == 0)
+        if (temp_board[xloc, yloc + 1] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc, yloc - 1] == 0)
+        if (temp_board[xloc, yloc - 1] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc + 1, yloc + 1] == 0)
+        if (temp_board[xloc + 1, yloc + 1] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc + 1, yloc - 1] == 0)
+        if (temp_board[xloc + 1, yloc - 1] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc - 1, yloc + 1] == 0)
+        if (temp_board[xloc - 1, yloc + 1] == '\0')
         {
             return true;
         }
-        if (temp_board[xloc - 1, yloc - 1] == 0)
+        if (temp_board[xloc - 1, yloc - 1] == '\0')
         {
             return true;
         }

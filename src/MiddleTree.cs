@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UIElements;
 
 // pay attention to the encapsulation, only use "public" where necessary, "private" otherwise.
 /// <summary>

@@ -284,19 +284,3 @@ namespace UnityEngine
         }
     }
 }
-
-// The scripts name these two namespaces and use nothing in them; a namespace with no type in it
-// would not exist.
-namespace UnityEngine.SceneManagement
-{
-    internal class Empty
-    {
-    }
-}
-
-namespace UnityEngine.UIElements
-{
-    internal class Empty
-    {
-    }
-}
